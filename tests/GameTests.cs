@@ -38,16 +38,21 @@ public class GameTests
         if (task.EndsWith("%")) return new[] { float.Parse(task.TrimEnd('%')) * 3.6f };
         if (task.EndsWith("π")) return new[] { float.Parse(task.TrimEnd('π')) * 180 };
         Func<double, double> wave = task.StartsWith("Sin") ? Math.Sin : Math.Cos;
-        return Enumerable.Range(0, 24).Select(i => i * 15f).Where(a => Math.Abs(wave(a * Math.PI / 180) - RulesTests.TaskValue(task)) < 0.001).ToArray();
+        // A cut can't be timed at 0, where the turn starts.
+        return Enumerable.Range(1, 23).Select(i => i * 15f).Where(a => Math.Abs(wave(a * Math.PI / 180) - RulesTests.TaskValue(task)) < 0.001).ToArray();
     }
 
     // Runs frames until the pie stands at the angle, then cuts with the command.
     static void HitAt(float angle, string command = "hit")
     {
         Rotator rotator = Find<Rotator>();
-        float before = rotator.angle;
-        Program.Command("wait 0.02");
-        float step = rotator.angle - before;
+        float step;
+        do
+        {
+            float before = rotator.angle;
+            Program.Command("wait 0.02");
+            step = rotator.angle - before;
+        } while (step < 0);
         // The key is read in the frame after it is pressed, once the pie has turned a step more.
         float lead = command == "hit" ? step : 0;
         for (int i = 0; i < 500 && Math.Abs(rotator.angle + lead - angle) > step / 2; i++) Program.Command("wait 0.02");
