@@ -340,10 +340,12 @@ public class GameManager : MonoBehaviour
         float dif = 0;
         if(altTarget != -1)
         {
-            // The C# remainder keeps the sign, so Abs is taken afterwards; the result stays below
-            // 180, so the check below it never fires.
-            float dif1 = Math.Abs((target - angle) % 180);
-            float dif2 = Math.Abs((altTarget - angle) % 180);
+            // The C# remainder keeps the sign, so Abs is taken afterwards; each error is folded to
+            // at most 180 before the two are compared.
+            float dif1 = Math.Abs((target - angle) % 360);
+            float dif2 = Math.Abs((altTarget - angle) % 360);
+            dif1 = Math.Min(dif1, 360f - dif1);
+            dif2 = Math.Min(dif2, 360f - dif2);
             Debug.Log("Difference 1: " + dif1.ToString() + "; Difference 2: " + dif2.ToString());
             if(dif1 < dif2)
             {
@@ -356,7 +358,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            dif = Math.Abs((target - angle) % 180);
+            dif = Math.Abs((target - angle) % 360);
         }
         if (dif > 180)
         {

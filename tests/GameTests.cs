@@ -228,6 +228,19 @@ public class GameTests
     }
 
     [Fact]
+    public void CutHalfATurnOffEndsTheGame()
+    {
+        Load(2);
+        while (Angles()[0] == 180) HitAt(180);
+        float target = Angles()[0];
+        string points = Find<Spawner>().score.text;
+        HitAt(target > 180 ? target - 180 : target + 180);
+        Assert.NotNull(Shown("Game over(Clone)"));
+        Assert.Equal(points, Find<Spawner>().score.text);
+        Program.Command("wait 3");
+    }
+
+    [Fact]
     public void TrigTaskShowsItsWaveAndTakesTheSecondAngle()
     {
         Load(2);
