@@ -241,6 +241,33 @@ public class GameTests
     }
 
     [Fact]
+    public void CutJustAcrossTheWrapIsASmallMiss()
+    {
+        Load(2);
+        GameManager game = Find<GameManager>();
+        for (int task = 0; task < 100; task++)
+        {
+            if (game.levelChangeCanvas.activeSelf) Program.Command("NextLevel");
+            float[] angles = Angles();
+            foreach (float cut in new[] { 5f, 355f })
+            {
+                // Only a nearest answer on the other side of 0 is off by less than 180 this way.
+                float nearest = angles.OrderBy(a => Math.Min(Math.Abs(a - cut), 360 - Math.Abs(a - cut))).First();
+                float error = 360 - Math.Abs(nearest - cut);
+                if (error > 50) continue;
+                string points = game.spawn.score.text;
+                float radius = Size() / 2;
+                HitAt(cut);
+                Assert.Equal(int.Parse(points) + 1, int.Parse(game.spawn.score.text));
+                Assert.InRange(Size() / 2 / radius, 1 - (error + 2) / 120, 1 - (error - 2) / 120);
+                return;
+            }
+            HitAt(angles[0]);
+        }
+        Assert.Fail("No task near either end of the turn came up.");
+    }
+
+    [Fact]
     public void TrigTaskShowsItsWaveAndTakesTheSecondAngle()
     {
         Load(2);
