@@ -18,6 +18,6 @@ public class CameraFollow : MonoBehaviour
     {
         transform.position = Vector3.Lerp(transform.position, pieTransform.position + offSet, interpolationSpeed);
         // Rotation follows the pie at the same fixed per-frame fraction as the position.
-        transform.rotation = Quaternion.Lerp(transform.rotation, pieTransform.rotation, 0.03f);
+        transform.rotation = Quaternion.Lerp(transform.rotation, pieTransform.rotation, interpolationSpeed);
     }
 }
