@@ -56,7 +56,7 @@ public class GameManager : MonoBehaviour
     private bool levelChange;
     private string[] lastLevelsTasks;
     private const double pi = 3.14159265358979;
-    private const double radToDegrees = pi / 180;
+    private const double degreesToRadians = pi / 180;
     // Start is called before the first frame update
     void Start()
     {

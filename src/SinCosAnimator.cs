@@ -52,7 +52,7 @@ public class SinCosAnimator : MonoBehaviour
     /// <summary>
     /// Multiplying degrees by this constant gives radians, as PI/180 shows.
     /// </summary>
-    private const double radToDegrees = Math.PI / 180.0;
+    private const double degreesToRadians = Math.PI / 180.0;
 
     // Start is called before the first frame update
     void Start()
@@ -83,7 +83,7 @@ public class SinCosAnimator : MonoBehaviour
     {
         // This is the unit direction of the pie's z rotation. The perpendicular vector is that
         // direction turned 90° counterclockwise.
-        this.angleVector = new Vector3((float)Math.Cos(this.pie.transform.eulerAngles.z * SinCosAnimator.radToDegrees), (float)Math.Sin(this.pie.transform.eulerAngles.z * SinCosAnimator.radToDegrees), 0);
+        this.angleVector = new Vector3((float)Math.Cos(this.pie.transform.eulerAngles.z * SinCosAnimator.degreesToRadians), (float)Math.Sin(this.pie.transform.eulerAngles.z * SinCosAnimator.degreesToRadians), 0);
         this.perpendicularAngleVector = new Vector3(-this.angleVector.y, this.angleVector.x, 0);
         Debug.Log("Initializing waves");
         this.InitSinWave();
@@ -93,15 +93,16 @@ public class SinCosAnimator : MonoBehaviour
     // Updates positions of sinusoid waves.
     public void Waves(float angle, float radius)
     {
-        // The localScale.y factor makes this equal sin(s·a) for s = ±1. Cosine is even, so line 86
-        // needs no factor. For example, with s = -1 and a = 30, this gives -0.5·radius.
-        this.sinPointerDisplacement = ((float)Math.Sin(angle * SinCosAnimator.radToDegrees) * radius * pie.transform.localScale.y);
-        this.cosPointerDisplacement = ((float)Math.Cos(angle * SinCosAnimator.radToDegrees) * radius);
+        // The localScale.y factor makes this equal sin(s·a) for s = ±1. Cosine is even, so the
+        // cosine line below needs no factor. For example, with s = -1 and a = 30, this gives
+        // -0.5·radius.
+        this.sinPointerDisplacement = ((float)Math.Sin(angle * SinCosAnimator.degreesToRadians) * radius * pie.transform.localScale.y);
+        this.cosPointerDisplacement = ((float)Math.Cos(angle * SinCosAnimator.degreesToRadians) * radius);
         // This converts the angle to world space. For example, angle 30, scale.y -1 and pie
         // rotation 90 give 60°.
         angle = angle * pie.transform.localScale.y + pie.transform.rotation.eulerAngles.z;
-        this.xStart = (float)Math.Cos(angle * SinCosAnimator.radToDegrees);
-        this.yStart = (float)Math.Sin(angle * SinCosAnimator.radToDegrees);
+        this.xStart = (float)Math.Cos(angle * SinCosAnimator.degreesToRadians);
+        this.yStart = (float)Math.Sin(angle * SinCosAnimator.degreesToRadians);
 
         this.SinWave(angle, radius);
         this.CosWave(angle, radius);

@@ -8,7 +8,7 @@ public class Traveller : MonoBehaviour
     public float angle;
     public float radius;
 
-    private double radToDeg = (Math.PI / 180.0);
+    private double degreesToRadians = (Math.PI / 180.0);
     private double adjustedAngle;
     private Vector3 rotVector;
     private Vector3 pos;
@@ -17,9 +17,8 @@ public class Traveller : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // This matches SinCosAnimator.Waves: angle times localScale.y plus pie rotation. Here
-        // radToDeg converts degrees to radians.
-        this.adjustedAngle = this.angle*this.radToDeg * pie.transform.localScale.y + this.pie.transform.eulerAngles.z * this.radToDeg;
+        // This matches SinCosAnimator.Waves: angle times localScale.y plus pie rotation.
+        this.adjustedAngle = this.angle*this.degreesToRadians * pie.transform.localScale.y + this.pie.transform.eulerAngles.z * this.degreesToRadians;
         this.rotVector = new Vector3((float)Math.Cos(adjustedAngle), (float)Math.Sin(adjustedAngle), 0);
         // Sits 0.1 inside the radius.
         this.pos = this.pie.transform.position + (this.rotVector * (this.radius - 0.1f));
